@@ -10,8 +10,8 @@ namespace Sellaro.Validation.DataAnnotations
         protected override System.ComponentModel.DataAnnotations.ValidationResult IsValid(object value, System.ComponentModel.DataAnnotations.ValidationContext validationContext)
         {
             // This must come before base validation, which formats the error on a failed match.
-            // Without a group the key is "default.regularexpressio".
-            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "regularexpressio", validationContext);
+            // Without a group the key is "default.regularexpression".
+            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "regularexpression", validationContext);
 
             return base.IsValid(value, validationContext);
         }

@@ -32,6 +32,8 @@ namespace Sellaro.Validation.DataAnnotations
                 var errorMessageResourceName = string.IsNullOrEmpty(attr.ErrorMessageResourceName)? defaultErrorMessageResourceName : attr.ErrorMessageResourceName;
 
                 attr.ErrorMessage = localizer.GetString($"{resourceGroup}.{errorMessageResourceName}");
+                // The name is now in the key; keeping both would make the base check throw.
+                attr.ErrorMessageResourceName = null;
             }
         }
     }
