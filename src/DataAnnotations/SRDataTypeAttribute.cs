@@ -15,9 +15,12 @@ namespace Sellaro.Validation.DataAnnotations
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
         {
             // An empty group falls back to "default", giving the key "default.datatype".
-            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "datatype", validationContext);
+            lock (this)
+            {
+                this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "datatype", validationContext);
 
-            return base.IsValid(value, validationContext);
+                return base.IsValid(value, validationContext);
+            }
         }
         public SRDataTypeAttribute(DataType dataType) : base(dataType)
         {

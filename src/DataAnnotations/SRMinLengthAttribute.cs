@@ -11,9 +11,12 @@ namespace Sellaro.Validation.DataAnnotations
         {
             // This runs first so the base check builds its error from the localized message; with
             // no group the key is "default.minlength".
-            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "minlength", validationContext);
+            lock (this)
+            {
+                this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "minlength", validationContext);
 
-            return base.IsValid(value, validationContext);
+                return base.IsValid(value, validationContext);
+            }
         }
         public SRMinLengthAttribute(int length):base(length)
         {

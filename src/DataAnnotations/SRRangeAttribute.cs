@@ -28,9 +28,12 @@ namespace Sellaro.Validation.DataAnnotations
         /// </summary>
         protected override System.ComponentModel.DataAnnotations.ValidationResult IsValid(object value, System.ComponentModel.DataAnnotations.ValidationContext validationContext)
         {
-            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "range", validationContext);
+            lock (this)
+            {
+                this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "range", validationContext);
 
-            return base.IsValid(value, validationContext);
+                return base.IsValid(value, validationContext);
+            }
         }
     }
 }

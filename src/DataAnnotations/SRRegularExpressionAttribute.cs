@@ -11,9 +11,12 @@ namespace Sellaro.Validation.DataAnnotations
         {
             // This must come before base validation, which formats the error on a failed match.
             // Without a group the key is "default.regularexpression".
-            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "regularexpression", validationContext);
+            lock (this)
+            {
+                this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "regularexpression", validationContext);
 
-            return base.IsValid(value, validationContext);
+                return base.IsValid(value, validationContext);
+            }
         }
         public SRRegularExpressionAttribute(string pattern) : base(pattern)
         {

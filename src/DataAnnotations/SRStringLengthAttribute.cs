@@ -11,9 +11,12 @@ namespace Sellaro.Validation.DataAnnotations
         {
             // The message is resolved before the base length check formats its failure. With no
             // group the key is "default.stringlength".
-            this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "stringlength", validationContext);
+            lock (this)
+            {
+                this.UpdateSRErrorMessage(ErrorMessageResourceGroup, "stringlength", validationContext);
 
-            return base.IsValid(value, validationContext);
+                return base.IsValid(value, validationContext);
+            }
         }
         public SRStringLengthAttribute(int maximumLength) : base(maximumLength)
         {

@@ -1,21 +1,24 @@
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Options;
 using System.ComponentModel.DataAnnotations;
+using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace Sellaro.Validation.DataAnnotations
 {
     public static class SRValidationUtility
     {
+        // The key of each attribute whose ErrorMessage came from a lookup.
+        private static readonly ConditionalWeakTable<ValidationAttribute, string> LookupKeys = new ConditionalWeakTable<ValidationAttribute, string>();
+
         /// <summary>
-        /// Fills ErrorMessage from localized resources using the key "group.name". Once
-        /// ErrorMessage is set, later calls on the same attribute instance return at the first
-        /// check, so the first lookup is reused.
+        /// Fills ErrorMessage from localized resources using the key "group.name". Later calls on
+        /// the same attribute instance look its first key up again, in the current culture.
         /// </summary>
         public static void UpdateSRErrorMessage<T>(this T attr, string errorMessageResourceGroup, string defaultErrorMessageResourceName, ValidationContext validationContext) where T : ValidationAttribute
         {
             // An explicit message always wins and no lookup is made.
-            if (!string.IsNullOrEmpty(attr.ErrorMessage))
+            if (!string.IsNullOrEmpty(attr.ErrorMessage) && !LookupKeys.TryGetValue(attr, out _))
                 return;
 
             var optionsMonitor = validationContext.GetService(typeof(IOptionsMonitor<ValidationOptions>)) as IOptionsMonitor<ValidationOptions>;
@@ -31,7 +34,7 @@ namespace Sellaro.Validation.DataAnnotations
                 // "user.range".
                 var errorMessageResourceName = string.IsNullOrEmpty(attr.ErrorMessageResourceName)? defaultErrorMessageResourceName : attr.ErrorMessageResourceName;
 
-                attr.ErrorMessage = localizer.GetString($"{resourceGroup}.{errorMessageResourceName}");
+                attr.ErrorMessage = localizer.GetString(LookupKeys.GetValue(attr, a => $"{resourceGroup}.{errorMessageResourceName}"));
                 // The name is now in the key; keeping both would make the base check throw.
                 attr.ErrorMessageResourceName = null;
             }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -14,8 +15,8 @@ namespace Sellaro.Validation.Tests
     {
     }
 
-    // Validator caches attribute instances per type, and an attribute keeps its first lookup,
-    // so each test validates a model type of its own.
+    // Validator caches attribute instances per type, and an attribute keeps the key of its first
+    // lookup, so each test validates a model type of its own.
     public class ValidationTests
     {
         private static List<string> Validate(object model, Action<ValidationOptions> configure)
@@ -69,7 +70,20 @@ namespace Sellaro.Validation.Tests
         [Fact]
         public void MinLength_TooShort_FailsWithLocalizedMessage()
         {
-            Assert.Equal(new[] { "Name shorter than 3" }, Validate(new MinLengthModel(), UseMessages));
+            var culture = CultureInfo.CurrentUICulture;
+            try
+            {
+                CultureInfo.CurrentUICulture = new CultureInfo("en");
+                Assert.Equal(new[] { "Name shorter than 3" }, Validate(new MinLengthModel(), UseMessages));
+
+                // The same cached attribute follows the culture of each later validation.
+                CultureInfo.CurrentUICulture = new CultureInfo("fr");
+                Assert.Equal(new[] { "Name plus court que 3" }, Validate(new MinLengthModel(), UseMessages));
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = culture;
+            }
         }
 
         private class StringLengthModel
