@@ -26,7 +26,7 @@ namespace Sellaro.Validation.DataAnnotations
             if (optionsMonitor?.CurrentValue?.ValidationLocalizerProvider != null)
             {
                 var stringLocalizerFactory = validationContext.GetService(typeof(IStringLocalizerFactory)) as IStringLocalizerFactory;
-                var localizer = optionsMonitor.CurrentValue?.ValidationLocalizerProvider(attr, stringLocalizerFactory);
+                var localizer = optionsMonitor.CurrentValue.ValidationLocalizerProvider(attr, stringLocalizerFactory);
 
                 var resourceGroup = string.IsNullOrEmpty(errorMessageResourceGroup) ? "default" : errorMessageResourceGroup;
                 // For example, group "user" with no resource name on a range check gives
